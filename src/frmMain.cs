@@ -73,7 +73,7 @@ namespace rspPatcher
             string ButtonText = "Close";
             // The launch option is offered only when the check file already exists before
             // patching.
-            if (System.IO.File.Exists(Path.Combine(config.BaseDirectory, config.CheckFile)))
+            if (System.IO.File.Exists(Path.Combine(config.BaseDirectory, config.CheckFile ?? "")))
             {
                 ButtonText = "Launch";
                 if (!String.IsNullOrEmpty(config.ApplicationName))
@@ -88,9 +88,9 @@ namespace rspPatcher
             {
                 System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
                 startInfo.WorkingDirectory = config.BaseDirectory;
-                // The check file doubles as the executable, resolved against the working
-                // directory.
-                startInfo.FileName = config.CheckFile;
+                // The check file doubles as the executable; it is combined with the base directory
+                // because Mono does not resolve a relative name against the working directory.
+                startInfo.FileName = Path.Combine(config.BaseDirectory, config.CheckFile);
                 startInfo.Arguments = config.Parameters;
                 try { System.Diagnostics.Process.Start(startInfo); }
                 catch (Exception)
