@@ -97,9 +97,10 @@ namespace rspPatcher.Tests
                 Assert.Null(this.button);
                 Assert.True(main.Visible);
             }
-            Assert.Equal(Color.SteelBlue.ToArgb(), ((Color)Saved().ColorPrimary).ToArgb());
-            Assert.Equal(Color.Goldenrod.ToArgb(), ((Color)Saved().ColorAlt1).ToArgb());
-            Assert.Equal(Color.SlateGray.ToArgb(), ((Color)Saved().ColorAlt2).ToArgb());
+            AppConfig saved = Saved();
+            Assert.Equal(Color.SteelBlue.ToArgb(), ((Color)saved.ColorPrimary).ToArgb());
+            Assert.Equal(Color.Goldenrod.ToArgb(), ((Color)saved.ColorAlt1).ToArgb());
+            Assert.Equal(Color.SlateGray.ToArgb(), ((Color)saved.ColorAlt2).ToArgb());
         }
 
         [Fact]
@@ -125,8 +126,9 @@ namespace rspPatcher.Tests
             });
             this.Answer<frmPatchDialog>(this.Finish);
             new frmMain().LoadSettings();
-            Assert.Equal(this.temp, Saved().BaseDirectory);
-            Assert.Equal(manifestURL, Saved().ManifestURL);
+            AppConfig saved = Saved();
+            Assert.Equal(this.temp, saved.BaseDirectory);
+            Assert.Equal(manifestURL, saved.ManifestURL);
             Assert.Equal("Close", this.button);
         }
 
